@@ -1,0 +1,32 @@
+using System.Linq;
+using System.ServiceProcess;
+
+namespace AlleTec
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            RestartService("GaldelioUpdateAgent");
+        }
+
+        private static void RestartService(string service_name)
+        {
+            // Exact, case-sensitive match on the service key name, not the display name; no match
+            // leaves controller null and the run ends without error.
+            ServiceController controller = ServiceController.GetServices().FirstOrDefault(service => service.ServiceName == service_name);
+
+            if(controller != null)
+            {
+                // Start is only called for stopped or pending states; Start on a running service
+                // would throw.
+                if(controller.Status != ServiceControllerStatus.Running)
+                {
+                    controller.Start();
+                }
+
+                controller.Close();
+            }
+        }
+    }
+}
