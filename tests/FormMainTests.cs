@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MelteMex;
 using Xunit;
@@ -30,8 +29,7 @@ namespace Tests
             using (Window window = new Window())
             {
                 LinkLabel link = window.Get<LinkLabel>("manual_link_label");
-                typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                window.Raise("manual_link_label", "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
                 Form manual = Application.OpenForms.OfType<ManualForm>().Single();
                 Assert.Equal("使用说明", manual.Text);
                 Assert.True(manual.Visible);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -32,6 +33,15 @@ namespace Tests
         }
 
         /// <summary>
+        /// Raises one of a control's events as the user's click or press does, through its On method.
+        /// </summary>
+        public void Raise(string control, string method, EventArgs e)
+        {
+            Control target = Get<Control>(control);
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { e });
+        }
+
+        /// <summary>
         /// Handles the window's messages until done holds, for ten seconds at most.
         /// </summary>
         public static void Until(Func<bool> done)
@@ -47,27 +57,26 @@ namespace Tests
         }
 
         /// <summary>
-        /// Answers the next message box with answer and returns its text.
+        /// Runs action and answers each message box that it shows with answer; returns their texts.
         /// </summary>
-        public static string Answer(DialogResult answer, Action action)
+        public static List<string> Answer(DialogResult answer, Action action)
         {
-            string text = null;
+            List<string> texts = new List<string>();
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
-                if (box != null)
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.DialogResult == DialogResult.None).ToList())
                 {
-                    timer.Stop();
-                    text = string.Join(" ", box.Controls.Cast<Control>().Select(control => control.Text)) + box.Text;
+                    // Mono's message box draws its text, which it keeps in msgbox_text.
+                    texts.Add(box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box) + " " + box.Text);
                     box.DialogResult = answer;
                 }
             };
             timer.Start();
             action();
             timer.Dispose();
-            return text;
+            return texts;
         }
 
         public void Dispose()
