@@ -1,8 +1,9 @@
 #!/bin/bash
 # Stand-in for the product's MSI package, run below stubs/winroot.sh. Usage: stubs/msi.sh install|uninstall
-# install puts the installer's cua.ini and the built NorriFen.dll, AlleTec.exe, configuration tool and
-# agent stand-in into %PROGRAMFILES%\GaldelioUpdateAgent and runs the installer with that folder as
-# targetdir, as the MSI's custom action does ("[TARGETDIR]\"); uninstall runs it with /u.
+# install puts the installer's cua.ini and the built NorriFen.dll, AlleTec.exe, configuration tool,
+# agent stand-in and upgrade-tool stand-in into %PROGRAMFILES%\GaldelioUpdateAgent and runs the
+# installer with that folder as targetdir, as the MSI's custom action does ("[TARGETDIR]\");
+# uninstall runs it with /u.
 set -e
 top=$(cd "$(dirname "$0")/.." && pwd)
 target="$PROGRAMFILES/GaldelioUpdateAgent"
@@ -10,7 +11,8 @@ mkdir -p "$target"
 if [ "$1" = install ]; then
     cp "$top/001_NorriFen/cua.ini" "$top"/001_NorriFen/bin/Debug/net48/NorriFen.dll "$top"/002_AlleTec/bin/Debug/net48/AlleTec.exe* \
         "$top"/003_MelteMex/bin/Debug/net48/*.dll "$top"/003_MelteMex/bin/Debug/net48/*.exe* \
-        "$top"/stubs/GaldelioUpdateAgent/bin/Debug/net48/GaldelioUpdateAgent.exe "$target"
+        "$top"/stubs/GaldelioUpdateAgent/bin/Debug/net48/GaldelioUpdateAgent.exe \
+        "$top"/stubs/GaldelioUpgradeTool/bin/Debug/net48/GaldelioUpgradeTool.exe "$target"
     mono "$top/stubs/installutil/bin/Debug/net48/installutil.exe" "/targetdir=$target//" "$target/NorriFen.dll"
 else
     mono "$top/stubs/installutil/bin/Debug/net48/installutil.exe" /u "/targetdir=$target//" "$target/NorriFen.dll"

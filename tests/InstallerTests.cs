@@ -10,7 +10,6 @@ namespace Tests
     /// </summary>
     public class InstallerTests : Machine
     {
-        private static readonly string Target = Path.Combine(Environment.GetEnvironmentVariable("PROGRAMFILES"), "GaldelioUpdateAgent");
         private static readonly string TaskFolder = Path.Combine(Windows, "System32", "Tasks", "GALDELIO", "GaldelioUpdateAgent");
         private static readonly string LogFolder = Path.Combine(Environment.GetEnvironmentVariable("SystemDrive"), "Users", "Default", "AppData", "Local", "Temp");
 

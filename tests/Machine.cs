@@ -16,6 +16,7 @@ namespace Tests
     {
         protected static readonly string Windows = Environment.GetEnvironmentVariable("windir");
         protected static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+        protected static readonly string Target = Path.Combine(Environment.GetEnvironmentVariable("PROGRAMFILES"), "GaldelioUpdateAgent");
 
         protected static readonly string AlleTec = Path.Combine(Bin, "AlleTec.exe");
 
@@ -29,6 +30,10 @@ namespace Tests
                 }
             }
             Directory.CreateDirectory(Path.Combine(Windows, "INF"));
+            foreach (string file in Directory.GetFiles(Target))
+            {
+                File.Delete(file);
+            }
         }
 
         protected static void RegisterService(string name, string status)
