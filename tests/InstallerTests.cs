@@ -44,8 +44,9 @@ namespace Tests
             Msi("install");
 
             Assert.Equal("Running", ServiceStatus("GaldelioUpdateAgent"));
-            string task = File.ReadAllText(Assert.Single(Directory.GetFiles(TaskFolder)));
-            Assert.Equal("GaldelioUpdateAgent Daily Runner", Path.GetFileName(Directory.GetFiles(TaskFolder)[0]));
+            string file = Assert.Single(Directory.GetFiles(TaskFolder));
+            Assert.Equal("GaldelioUpdateAgent Daily Runner", Path.GetFileName(file));
+            string task = File.ReadAllText(file);
             Assert.Contains("Action=" + Target + "/AlleTec.exe\n", task);
             Assert.Equal(new[] { 3, 7, 11, 15, 19, 23 }, task.Split('\n').Where(line => line.StartsWith("Trigger=Id "))
                 .Select(line => DateTime.Parse(line.Split(new[] { " from " }, StringSplitOptions.None)[1].Split(',')[0]).Hour));

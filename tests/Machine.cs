@@ -17,7 +17,6 @@ namespace Tests
         protected static readonly string Windows = Environment.GetEnvironmentVariable("windir");
         protected static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         protected static readonly string Target = Path.Combine(Environment.GetEnvironmentVariable("PROGRAMFILES"), "GaldelioUpdateAgent");
-
         protected static readonly string AlleTec = Path.Combine(Bin, "AlleTec.exe");
 
         protected Machine()
