@@ -99,18 +99,20 @@ namespace Microsoft.Win32.TaskScheduler
 
         public void DeleteTask(string name, bool exceptionOnNotExists)
         {
-            if (exceptionOnNotExists && !File.Exists(Combine(name)))
+            string file = Combine(name);
+            if (exceptionOnNotExists && !File.Exists(file))
             {
                 throw new FileNotFoundException("The task does not exist: " + name);
             }
-            File.Delete(Combine(name));
+            File.Delete(file);
         }
 
         public void DeleteFolder(string subFolderName, bool exceptionOnNotExists)
         {
-            if (exceptionOnNotExists || Directory.Exists(Combine(subFolderName)))
+            string folder = Combine(subFolderName);
+            if (exceptionOnNotExists || Directory.Exists(folder))
             {
-                Directory.Delete(Combine(subFolderName));
+                Directory.Delete(folder);
             }
         }
     }

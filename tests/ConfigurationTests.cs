@@ -62,7 +62,8 @@ namespace Tests
         {
             WriteCuaIni("20MB");
             RegisterService("GaldelioUpdateAgent", status);
-            File.SetLastWriteTimeUtc(Path.Combine(Windows, "Services", "GaldelioUpdateAgent"), new DateTime(2000, 1, 1));
+            string service = Path.Combine(Windows, "Services", "GaldelioUpdateAgent");
+            File.SetLastWriteTimeUtc(service, new DateTime(2000, 1, 1));
             using (Window window = new Window())
             {
                 Modify(window);
@@ -78,7 +79,7 @@ namespace Tests
             }
             // Start on a running service throws, so a running one was stopped and started again.
             Assert.Equal("Running", ServiceStatus("GaldelioUpdateAgent"));
-            Assert.True(File.GetLastWriteTimeUtc(Path.Combine(Windows, "Services", "GaldelioUpdateAgent")).Year > 2000);
+            Assert.True(File.GetLastWriteTimeUtc(service).Year > 2000);
         }
 
         [Theory]
