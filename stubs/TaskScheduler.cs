@@ -34,9 +34,13 @@ namespace Microsoft.Win32.TaskScheduler
             return new TaskDefinition();
         }
 
+        /// <summary>
+        /// As the package's GetFolder does, gives null for a folder that does not exist.
+        /// </summary>
         public TaskFolder GetFolder(string folderName)
         {
-            return new TaskFolder(RootFolder.Combine(folderName));
+            string folder = RootFolder.Combine(folderName);
+            return Directory.Exists(folder) ? new TaskFolder(folder) : null;
         }
     }
 

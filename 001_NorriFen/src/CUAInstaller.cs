@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Configuration.Install;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Microsoft.Win32.TaskScheduler;
 
@@ -207,6 +208,7 @@ namespace NorriFen
                 pro.StandardInput.WriteLine(arguments);
                 pro.StandardInput.AutoFlush = true;
                 pro.WaitForExit();
+                pro.Close();
 
                 LOG.WriteLog("excution command line is: {0}", arguments);
 
@@ -302,8 +304,9 @@ namespace NorriFen
         {
             CUAInstallerLog log = new CUAInstallerLog();
             bool existed = false;
-            // Checks that the task exists first, so an uninstall without it only logs.
-            foreach (Task task in TaskService.Instance.GetFolder("GALDELIO\\GaldelioUpdateAgent").Tasks)
+            // Checks that the folder and the task exist first, so an uninstall without them only logs.
+            TaskFolder runner_folder = TaskService.Instance.GetFolder("GALDELIO\\GaldelioUpdateAgent");
+            foreach (Task task in runner_folder != null ? runner_folder.Tasks : Enumerable.Empty<Task>())
             {
                 if (task.Name == runner_task_name)
                 {
