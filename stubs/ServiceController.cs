@@ -45,10 +45,10 @@ namespace System.ServiceProcess
 
         public void Start()
         {
-            // As on Windows, a service that is already running cannot be started.
-            if (Status == ServiceControllerStatus.Running)
+            // As on Windows, only a stopped service can be started.
+            if (Status != ServiceControllerStatus.Stopped)
             {
-                throw new InvalidOperationException("An instance of the service is already running.");
+                throw new InvalidOperationException("The service cannot be started in its current state.");
             }
             SetStatus(ServiceControllerStatus.Running);
         }

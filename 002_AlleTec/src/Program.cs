@@ -18,9 +18,9 @@ namespace AlleTec
 
             if(controller != null)
             {
-                // Start is only called for stopped or pending states; Start on a running service
-                // would throw.
-                if(controller.Status != ServiceControllerStatus.Running)
+                // Start is only called for a stopped service; Start on a running, paused or
+                // pending one would throw.
+                if(controller.Status == ServiceControllerStatus.Stopped)
                 {
                     controller.Start();
                 }
