@@ -82,6 +82,35 @@ namespace Tests
             Assert.True(File.GetLastWriteTimeUtc(service).Year > 2000);
         }
 
+        [Fact]
+        public void SaveWritesTheChangedProxySettings()
+        {
+            WriteCuaIni("20MB");
+            using (Window window = new Window())
+            {
+                // The radio group unchecks HTTP when the user picks SOCKS5.
+                window.Get<RadioButton>("proxy_type_http").Checked = false;
+                window.Get<RadioButton>("proxy_type_socks5").Checked = true;
+                window.Get<TextBox>("proxy_addr_text").Text = "proxy2.example.org";
+                window.Get<TextBox>("proxy_port_text").Text = "8080";
+                window.Get<TextBox>("proxy_username_text").Text = "用户";
+                window.Get<TextBox>("proxy_password_text").Text = "密码pw";
+                Assert.Single(Window.Answer(DialogResult.No, window.Get<Button>("save_button").PerformClick));
+            }
+            string saved = File.ReadAllText(CuaIni);
+            Assert.Contains("ProxyEnable=yes\r\n", saved);
+            Assert.Contains("ProxyType=socks5\r\n", saved);
+            Assert.DoesNotContain("密码pw", saved);
+            using (Window window = new Window())
+            {
+                Assert.True(window.Get<RadioButton>("proxy_type_socks5").Checked);
+                Assert.Equal("proxy2.example.org", window.Text("proxy_addr_text"));
+                Assert.Equal("8080", window.Text("proxy_port_text"));
+                Assert.Equal("用户", window.Text("proxy_username_text"));
+                Assert.Equal("密码pw", window.Text("proxy_password_text"));
+            }
+        }
+
         [Theory]
         [InlineData("cua_port", "", "*GALDELIO 更新客户端端口错误，端口范围 0-65535。")]
         [InlineData("cus_address", "updates_example", "*GALDELIO 更新服务器地址错误。")]

@@ -204,7 +204,7 @@ namespace MelteMex
           current.Year, current.Month, current.Day,
           current.Hour, current.Minute, current.Second) + str;
             StreamWriter sw =  new StreamWriter(Environment.GetEnvironmentVariable("tmp") + "\\CUAConfig_" 
-                + String.Format("{0}{1}{2}", current.Year, current.Month, current.Day) + ".log", true);
+                + String.Format("{0}{1:d2}{2:d2}", current.Year, current.Month, current.Day) + ".log", true);
             sw.WriteLine(str1);
             sw.Close();
         }
@@ -404,7 +404,7 @@ namespace MelteMex
                 {
                     try
                     {
-                        using (StreamReader temp = new StreamReader(cua_pipe))
+                        using (StreamReader temp = new StreamReader(cua_pipe, Encoding.UTF8, true, 1024, true))
                         {
                             string temp2 = temp.ReadLine();
                             if (temp2 != null)
@@ -564,10 +564,10 @@ namespace MelteMex
             }
 
             Save_Click(this, null);
-            cua_tray.Dispose();
 
             if (isValid)
             {
+                cua_tray.Dispose();
                 return true;
             }
             return false;
@@ -822,7 +822,7 @@ namespace MelteMex
         {
             byte[] temp = new byte[500];
             GetPrivateProfileString(Section, Key, "", temp, 500, file);
-            return System.Text.Encoding.UTF8.GetString(temp).TrimEnd('\0');
+            return System.Text.Encoding.Default.GetString(temp).TrimEnd('\0');
         }
 
         /// <summary>
@@ -1039,8 +1039,7 @@ namespace MelteMex
                 return;
             }
 
-            if (controller.Status == ServiceControllerStatus.Stopped ||
-                controller.Status == ServiceControllerStatus.StopPending)
+            if (controller.Status == ServiceControllerStatus.Stopped)
             {
                 // 启动服务
                 Log("服务没有运行, 启动服务!");
@@ -1052,11 +1051,20 @@ namespace MelteMex
                 // 重启
                 this.Enabled = false;
                 Log("服务运行中, 停止服务!");
-                controller.Stop();
-                // 阻塞
+                if (controller.Status != ServiceControllerStatus.StopPending)
+                {
+                    controller.Stop();
+                }
+                // 阻塞，最多等待 sleep_time 毫秒
+                int waited = 0;
                 while(controller.Status != ServiceControllerStatus.Stopped)
                 {
+                    if (waited >= sleep_time)
+                    {
+                        throw new TimeoutException("停止服务超时");
+                    }
                     Thread.Sleep(100);
+                    waited += 100;
                     controller.Refresh();
                 }
 
@@ -1108,6 +1116,11 @@ namespace MelteMex
             {
                 WritePrivateProfileString("Service", "HighestSpeed", "0", file);
             }
+            WritePrivateProfileString("Service", "ProxyEnable", enable_proxy.Checked ? "yes" : "no", file);
+            WritePrivateProfileString("Service", "ProxyType", proxyType == ProxyType.SOCKS5 ? "socks5" : "http", file);
+            WritePrivateProfileString("Service", "ProxyServer", proxy_addr_text.Text.Trim() + ":" + proxy_port_text.Text.Trim(), file);
+            WritePrivateProfileString("Service", "ProxyAccount", proxy_username_text.Text, file);
+            WritePrivateProfileString("Service", "ProxyPasswd", EncryptPassword(proxy_password_text.Text), file);
         }
 
         /// <summary>
@@ -1751,6 +1764,7 @@ namespace MelteMex
             this.enable_proxy.Name = "enable_proxy";
             this.enable_proxy.Size = new System.Drawing.Size(104, 24);
             this.enable_proxy.TabIndex = 0;
+            this.enable_proxy.CheckedChanged += new System.EventHandler(this.enable_proxy_CheckChanged);
             // 
             // disable_proxy
             // 
@@ -1772,6 +1786,7 @@ namespace MelteMex
             this.proxy_addr_text.Name = "proxy_addr_text";
             this.proxy_addr_text.Size = new System.Drawing.Size(100, 21);
             this.proxy_addr_text.TabIndex = 0;
+            this.proxy_addr_text.TextChanged += new System.EventHandler(this.proxy_settings_CheckChanged);
             // 
             // proxy_port_label
             // 
@@ -1786,6 +1801,7 @@ namespace MelteMex
             this.proxy_port_text.Name = "proxy_port_text";
             this.proxy_port_text.Size = new System.Drawing.Size(100, 21);
             this.proxy_port_text.TabIndex = 0;
+            this.proxy_port_text.TextChanged += new System.EventHandler(this.proxy_settings_CheckChanged);
             // 
             // proxy_guide_label
             // 
@@ -1814,6 +1830,7 @@ namespace MelteMex
             this.proxy_type_http.Name = "proxy_type_http";
             this.proxy_type_http.Size = new System.Drawing.Size(104, 24);
             this.proxy_type_http.TabIndex = 0;
+            this.proxy_type_http.CheckedChanged += new System.EventHandler(this.proxy_type_CheckChanged);
             // 
             // proxy_type_socks5
             // 
@@ -1821,6 +1838,7 @@ namespace MelteMex
             this.proxy_type_socks5.Name = "proxy_type_socks5";
             this.proxy_type_socks5.Size = new System.Drawing.Size(104, 24);
             this.proxy_type_socks5.TabIndex = 0;
+            this.proxy_type_socks5.CheckedChanged += new System.EventHandler(this.proxy_type_CheckChanged);
             // 
             // proxy_username_label
             // 
@@ -1835,6 +1853,7 @@ namespace MelteMex
             this.proxy_username_text.Name = "proxy_username_text";
             this.proxy_username_text.Size = new System.Drawing.Size(100, 21);
             this.proxy_username_text.TabIndex = 0;
+            this.proxy_username_text.TextChanged += new System.EventHandler(this.proxy_settings_CheckChanged);
             // 
             // proxy_password_label
             // 
@@ -1849,6 +1868,7 @@ namespace MelteMex
             this.proxy_password_text.Name = "proxy_password_text";
             this.proxy_password_text.Size = new System.Drawing.Size(100, 21);
             this.proxy_password_text.TabIndex = 0;
+            this.proxy_password_text.TextChanged += new System.EventHandler(this.proxy_settings_CheckChanged);
             // 
             // more_options_label
             // 
