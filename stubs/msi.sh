@@ -9,8 +9,8 @@ top=$(cd "$(dirname "$0")/.." && pwd)
 target="$PROGRAMFILES/GaldelioUpdateAgent"
 mkdir -p "$target"
 if [ "$1" = install ]; then
-    cp "$top/001_NorriFen/cua.ini" "$top"/001_NorriFen/bin/Debug/net48/NorriFen.dll "$top"/002_AlleTec/bin/Debug/net48/AlleTec.exe* \
-        "$top"/003_MelteMex/bin/Debug/net48/*.dll "$top"/003_MelteMex/bin/Debug/net48/*.exe* \
+    cp "$top/NorriFen/cua.ini" "$top"/NorriFen/bin/Debug/net48/NorriFen.dll "$top"/AlleTec/bin/Debug/net48/AlleTec.exe* \
+        "$top"/MelteMex/bin/Debug/net48/*.dll "$top"/MelteMex/bin/Debug/net48/*.exe* \
         "$top"/stubs/GaldelioUpdateAgent/bin/Debug/net48/GaldelioUpdateAgent.exe \
         "$top"/stubs/GaldelioUpgradeTool/bin/Debug/net48/GaldelioUpgradeTool.exe "$target"
     mono "$top/stubs/installutil/bin/Debug/net48/installutil.exe" "/targetdir=$target//" "$target/NorriFen.dll"
