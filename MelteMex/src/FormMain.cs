@@ -200,12 +200,12 @@ namespace MelteMex
         static private void Log(string str)
         {
             DateTime current = System.DateTime.Now;
-            string str1 = String.Format("{0}-{1:d2}-{2:d2} {3:d2}:{4:d2}:{5:d2}: ",
+            string line = String.Format("{0}-{1:d2}-{2:d2} {3:d2}:{4:d2}:{5:d2}: ",
           current.Year, current.Month, current.Day,
           current.Hour, current.Minute, current.Second) + str;
             StreamWriter sw =  new StreamWriter(Environment.GetEnvironmentVariable("tmp") + "\\CUAConfig_" 
                 + String.Format("{0}{1:d2}{2:d2}", current.Year, current.Month, current.Day) + ".log", true);
-            sw.WriteLine(str1);
+            sw.WriteLine(line);
             sw.Close();
         }
 
@@ -404,13 +404,13 @@ namespace MelteMex
                 {
                     try
                     {
-                        using (StreamReader temp = new StreamReader(cua_pipe, Encoding.UTF8, true, 1024, true))
+                        using (StreamReader reader = new StreamReader(cua_pipe, Encoding.UTF8, true, 1024, true))
                         {
-                            string temp2 = temp.ReadLine();
-                            if (temp2 != null)
+                            string line = reader.ReadLine();
+                            if (line != null)
                             {
-                                Log(temp2);
-                                winform.UpdateDownloadStatus(temp2);
+                                Log(line);
+                                winform.UpdateDownloadStatus(line);
                             }
 
                         }
@@ -642,10 +642,10 @@ namespace MelteMex
             if (vals.Length != 0)
             {
                 string addr;
-                string port2;
-                GetDomainName(vals[0], out addr, out port2);
+                string port;
+                GetDomainName(vals[0], out addr, out port);
                 cus_address.Text = addr;
-                server_port.Text = port2;
+                server_port.Text = port;
             }
 
             // 请求协议
@@ -670,24 +670,24 @@ namespace MelteMex
             toggle_switch_btn_Click(toggle_switch_btn, null);
 
             // 最大速度
-            string val3 = IniReadValue("Service", "HighestSpeed", file);
-            if (String.IsNullOrEmpty(val3))
+            string speed = IniReadValue("Service", "HighestSpeed", file);
+            if (String.IsNullOrEmpty(speed))
             {
-                val3 = "0";
+                speed = "0";
             }
             else
             {
                 int n;
-                if (Int32.TryParse(val3, out n))
+                if (Int32.TryParse(speed, out n))
                 {
-                    val3 = String.Format("{0}", n / 1024);
+                    speed = String.Format("{0}", n / 1024);
                 }
                 else
                 {
-                    val3 = "0";
+                    speed = "0";
                 }
             }
-            speed_limit.Text = val3;
+            speed_limit.Text = speed;
             // 日志路径
             string path = IniReadValue("CuaLog", "LogFileDir", file);
             if (String.IsNullOrEmpty(path))
@@ -1427,7 +1427,7 @@ namespace MelteMex
         private System.Windows.Forms.Label speed_config_label;
         private System.Windows.Forms.Label protocol_label;
         private System.Windows.Forms.TextBox server_port;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label server_port_label;
         private System.Windows.Forms.ComboBox protocol_list;
         private System.Windows.Forms.Label speed_hint_label;
         private System.Windows.Forms.Label fu_hint_label;
@@ -1493,7 +1493,7 @@ namespace MelteMex
             this.basic_area_panel = new System.Windows.Forms.Panel();
             this.speed_hint_label = new System.Windows.Forms.Label();
             this.protocol_list = new System.Windows.Forms.ComboBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.server_port_label = new System.Windows.Forms.Label();
             this.server_port = new System.Windows.Forms.TextBox();
             this.protocol_label = new System.Windows.Forms.Label();
             this.speed_setting_panel = new System.Windows.Forms.Panel();
@@ -2056,7 +2056,7 @@ namespace MelteMex
             this.basic_area_panel.BackColor = System.Drawing.Color.FromArgb(246, 246, 246);
             this.basic_area_panel.Controls.Add(this.speed_hint_label);
             this.basic_area_panel.Controls.Add(this.protocol_list);
-            this.basic_area_panel.Controls.Add(this.label1);
+            this.basic_area_panel.Controls.Add(this.server_port_label);
             this.basic_area_panel.Controls.Add(this.server_port);
             this.basic_area_panel.Controls.Add(this.protocol_label);
             this.basic_area_panel.Controls.Add(this.speed_setting_panel);
@@ -2103,16 +2103,16 @@ namespace MelteMex
             this.protocol_list.TabIndex = 25;
             this.protocol_list.SelectedIndexChanged += new System.EventHandler(this.protocol_list_SelectedIndexChanged);
             // 
-            // label1
+            // server_port_label
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("思源黑体 CN", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(72, 72, 72);
-            this.label1.Location = new System.Drawing.Point(400, 197);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(160, 23);
-            this.label1.TabIndex = 24;
-            this.label1.Text = "CMIT更新服务器端口";
+            this.server_port_label.AutoSize = true;
+            this.server_port_label.Font = new System.Drawing.Font("思源黑体 CN", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
+            this.server_port_label.ForeColor = System.Drawing.Color.FromArgb(72, 72, 72);
+            this.server_port_label.Location = new System.Drawing.Point(400, 197);
+            this.server_port_label.Name = "server_port_label";
+            this.server_port_label.Size = new System.Drawing.Size(160, 23);
+            this.server_port_label.TabIndex = 24;
+            this.server_port_label.Text = "CMIT更新服务器端口";
             // 
             // server_port
             // 

@@ -381,12 +381,12 @@ namespace NorriFen
             }
 
             //写入日志
-            StreamWriter sw2 = new StreamWriter(fs);
+            StreamWriter sw = new StreamWriter(fs);
 
-            sw2.WriteLine(strLog);
+            sw.WriteLine(strLog);
 
             //关闭Stream对象
-            sw2.Close();
+            sw.Close();
             fs.Close();
         }
 
@@ -420,14 +420,14 @@ namespace NorriFen
             }
 
             //写入日志
-            StreamWriter sw2 = new StreamWriter(fs);
+            StreamWriter sw = new StreamWriter(fs);
 
             // Uses the writer's culture for the format, and the format braces must match the
             // argument count or this throws.
-            sw2.WriteLine(string.Format(sw2.FormatProvider, format, arg));
+            sw.WriteLine(string.Format(sw.FormatProvider, format, arg));
 
             //关闭Stream对象
-            sw2.Close();
+            sw.Close();
             fs.Close();
         }
     }
