@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.IO.Pipes;
 using System.Linq;
-using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
@@ -277,7 +276,6 @@ namespace MelteMex
                 Match match = MatchServerAddress(addr_proxy);
                 if (match.Success)
                 {
-                    match.Result("${domain}");
                     if (!String.IsNullOrEmpty(match.Result("${port}")))
                     {
                         error_label.Text = "*代理服务器地址中的端口号应输入在端口输入框内。";
@@ -821,7 +819,7 @@ namespace MelteMex
         private string IniReadValue(string Section, string Key, string file)
         {
             byte[] temp = new byte[500];
-            GetPrivateProfileString(Section, Key, "", temp, 500, file);
+            GetPrivateProfileString(Section, Key, "", temp, temp.Length, file);
             return System.Text.Encoding.Default.GetString(temp).TrimEnd('\0');
         }
 
@@ -1314,10 +1312,7 @@ namespace MelteMex
         {
             if (isSwitchOff)
             {
-                System.Reflection.Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-                System.Resources.ResourceManager _resourceManager = new ResourceManager("MelteMex.Properties.Resources", myAssembly);
-                Image img = (Image)_resourceManager.GetObject("on");
-                toggle_switch_btn.Image = img;
+                toggle_switch_btn.Image = Properties.Resources.on;
                 toggle_switch_label.Text = "开";
                 isSwitchOff = false;
                 speed_setting_panel.Visible = true;
@@ -1325,10 +1320,7 @@ namespace MelteMex
             }
             else
             {
-                System.Reflection.Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-                System.Resources.ResourceManager _resourceManager = new ResourceManager("MelteMex.Properties.Resources", myAssembly);
-                Image img = (Image)_resourceManager.GetObject("off");
-                toggle_switch_btn.Image = img;
+                toggle_switch_btn.Image = Properties.Resources.off;
                 toggle_switch_label.Text = "关";
                 isSwitchOff = true;
                 speed_setting_panel.Visible = false;

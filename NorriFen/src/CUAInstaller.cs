@@ -330,12 +330,11 @@ namespace NorriFen
 
         private string GetInstallDir()
         {
-            string path = "";
             // Drops the last character of targetdir, and callers append file names straight after,
             // so what remains must end in a separator. For example "C:\Agent\\" becomes
             // "C:\Agent\" and then "C:\Agent\GaldelioUpdateAgent.exe". A missing targetdir parameter
             // throws here.
-            path = Context.Parameters["targetdir"].ToString();
+            string path = Context.Parameters["targetdir"];
             path = path.Substring(0, path.Length - 1);
             return path;
         }
